@@ -146,7 +146,7 @@ public class GameLogic : MonoBehaviour
 
 		for (int i = 0;i < coin;i++)
 		{
-			// Each copy of the coin flies to the coin label and adds coin to the total when its
+			// Each copy of the coin flies to the coin label and adds one coin to the total when its
 			// sequence ends.
 			GameObject coinsImage = Instantiate(obj);
 			coinsImage.transform.SetParent(obj.transform.parent);
@@ -162,7 +162,7 @@ public class GameLogic : MonoBehaviour
 			sequence.Append(coinsImage.transform.DOMove(gameCoins.transform.position, 0.3f).SetEase(Ease.Linear));
 			sequence.AppendCallback(() =>
 			{
-				updateCoins(coin);
+				updateCoins(1);
 				Destroy(coinsImage);
 			});
 		}
@@ -331,10 +331,10 @@ public class GameLogic : MonoBehaviour
 	public void ShowGameCompleteDialog()
 	{
 
-        if (TheGame.Instance.CurrentStatus != TheGame.GameStatus.GameFinished)
+        if (TheGame.Instance.CurrentStatus == TheGame.GameStatus.GameFinished)
         {
-            // Setting GameOver makes Update stop the timer and progress. A full-screen ad follows
-            // every completion.
+            // Setting GameOver makes Update stop the timer and progress and keeps a second call
+            // out. A full-screen ad follows every completion.
             TheGame.Instance.CurrentStatus = TheGame.GameStatus.GameOver;
             TheGame.Instance.CurrentGameTimes = this.mTimes;
             this.gameCompleteDialog.SetActive(true);

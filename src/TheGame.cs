@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Enjoy.Util;
 using Lean;
 using TMPro;
 using UnityEngine;

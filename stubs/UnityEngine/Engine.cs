@@ -69,13 +69,17 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>Destroys every object but the prefabs and starts the clock again.</summary>
+        /// <summary>Drops every object but the prefabs, as when the app is closed, and starts the clock again.</summary>
         public static void Reset()
         {
-            foreach (GameObject go in LiveObjects().Where(o => !o.transform.parent).ToList())
+            foreach (GameObject go in LiveObjects())
             {
-                DestroyNow(go);
+                go.destroyed = true;
+                go.components.ForEach(c => c.destroyed = true);
+                objects.Remove(go);
             }
+            Lean.Touch.LeanTouch.OnFingerDown = null;
+            Lean.Touch.LeanTouch.OnFingerTap = null;
             invokes.Clear();
             coroutines.Clear();
             destroyQueue.Clear();
@@ -105,6 +109,10 @@ namespace UnityEngine
             if (t.lossyScale.x != 1 || t.lossyScale.y != 1)
             {
                 text.Append(" scale ").Append(t.lossyScale);
+            }
+            if (t.GetComponent<UI.Toggle>() && t.GetComponent<UI.Toggle>().isOn)
+            {
+                text.Append(" [on]");
             }
             if (t.GetComponent<UI.Image>() && t.GetComponent<UI.Image>().sprite)
             {
@@ -594,7 +602,7 @@ namespace UnityEngine
 
         static bool Serialized(FieldInfo f)
         {
-            return (f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && !f.IsInitOnly && !f.IsNotSerialized;
+            return (f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && !f.IsInitOnly && !f.IsDefined(typeof(NonSerializedAttribute), false);
         }
 
         static object Map(object value, Dictionary<Object, Object> map)

@@ -70,6 +70,10 @@ public class CrossPlatform : MonoBehaviour
 
     public void ShowRewardAD()
     {
+        if (!RewardVideoReady)
+        {
+            return;
+        }
         Show("reward video watched");
         OnRewardVideoCompleteEvent.Invoke();
     }

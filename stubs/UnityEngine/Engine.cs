@@ -204,11 +204,12 @@ namespace UnityEngine
             }
             Resume(true);
             Input.keys.Clear();
-            foreach (Object obj in destroyQueue.ToList())
+            while (destroyQueue.Count > 0)
             {
+                Object obj = destroyQueue[0];
+                destroyQueue.RemoveAt(0);
                 DestroyNow(obj);
             }
-            destroyQueue.Clear();
             if (pendingScene != null)
             {
                 LoadNow();

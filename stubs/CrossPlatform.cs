@@ -8,11 +8,6 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.Events;
 
-[Serializable]
-public class CrossPlatformStringEvent : UnityEvent<string>
-{
-}
-
 public class CrossPlatform : MonoBehaviour
 {
     public static CrossPlatform Instance;
@@ -22,9 +17,9 @@ public class CrossPlatform : MonoBehaviour
 
     public UnityEvent OnRewardVideoCompleteEvent = new UnityEvent();
     public UnityEvent OnShareGameFinishedEvent = new UnityEvent();
-    public CrossPlatformStringEvent OnGetAllPurchasableItemsFinishedEvent = new CrossPlatformStringEvent();
-    public CrossPlatformStringEvent OnBuyItemFinishedEvent = new CrossPlatformStringEvent();
-    public CrossPlatformStringEvent OnIAPRestoreFinishedEvent = new CrossPlatformStringEvent();
+    public UnityEvent<string> OnGetAllPurchasableItemsFinishedEvent = new UnityEvent<string>();
+    public UnityEvent<string> OnBuyItemFinishedEvent = new UnityEvent<string>();
+    public UnityEvent<string> OnIAPRestoreFinishedEvent = new UnityEvent<string>();
 
     readonly Dictionary<string, List<int>> scores = new Dictionary<string, List<int>>();
 

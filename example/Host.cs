@@ -368,7 +368,9 @@ public static class Host
         {
             Box(Obj("Coin", coins, x, 1), GameTags.Coin, true, 1, 1);
         }
-        Obj<LoopMove>("Platform", objects, 5, -2, 3).moveDistance = new Vector3(0, 1, 0);
+        LoopMove platform = Obj<LoopMove>("Platform", objects, 5, -2, 3);
+        platform.moveDistance = new Vector3(0, 1, 0);
+        platform.speedTime = 1;
         LoopMoveXYZ bird = Obj<LoopMoveXYZ>("Bird", objects, 8, 6, 3);
         bird.moveDistance = new Vector3(2, 1, 0);
         bird.speedTimeX = bird.speedTimeY = 1;

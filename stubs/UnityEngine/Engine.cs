@@ -96,6 +96,10 @@ namespace UnityEngine
         {
             StringBuilder text = new StringBuilder("scene " + activeScene + "\n");
             GameObject top = path == null ? null : GameObject.Find(path);
+            if (path != null && !top)
+            {
+                return "no active object " + path + "\n";
+            }
             foreach (GameObject go in top ? new List<GameObject> { top } : LiveObjects().Where(o => !o.transform.parent && o.activeSelf).ToList())
             {
                 ShowTree(go.transform, top ? path.Trim('/') : go.name, text);
@@ -109,6 +113,15 @@ namespace UnityEngine
             if (t.lossyScale.x != 1 || t.lossyScale.y != 1)
             {
                 text.Append(" scale ").Append(t.lossyScale);
+            }
+            Vector3 turn = t.localEulerAngles;
+            if (turn.x != 0 || turn.y != 0 || turn.z != 0)
+            {
+                text.Append(" turned ").Append(turn);
+            }
+            foreach (AudioSource source in t.gameObject.GetComponents<AudioSource>().Where(s => s.isPlaying))
+            {
+                text.Append(source.clip ? " [playing " + source.clip.name + "]" : " [playing]");
             }
             if (t.GetComponent<UI.Toggle>() && t.GetComponent<UI.Toggle>().isOn)
             {

@@ -169,7 +169,7 @@ namespace UnityEngine
         static float Positive(double radians)
         {
             float d = (float)(radians * Mathf.Rad2Deg) % 360;
-            d = d < 0 ? d + 360 : d;
+            d = d <= 0 ? d + 360 : d;
             return d > 359.999f ? 0 : d;
         }
     }

@@ -72,12 +72,7 @@ namespace UnityEngine
         /// <summary>Drops every object but the prefabs, as when the app is closed, and starts the clock again.</summary>
         public static void Reset()
         {
-            foreach (GameObject go in LiveObjects())
-            {
-                go.destroyed = true;
-                go.components.ForEach(c => c.destroyed = true);
-                objects.Remove(go);
-            }
+            LiveObjects().ForEach(Forget);
             Lean.Touch.LeanTouch.OnFingerDown = null;
             Lean.Touch.LeanTouch.OnFingerTap = null;
             invokes.Clear();
@@ -91,7 +86,7 @@ namespace UnityEngine
             fixedSteps = 0;
         }
 
-        /// <summary>The renderer's stand-in: the active scene and the active objects with their positions and label texts.</summary>
+        /// <summary>The renderer's stand-in: the active scene and the active objects with their positions, turns, labels and playing sounds.</summary>
         public static string Show(string path = null)
         {
             StringBuilder text = new StringBuilder("scene " + activeScene + "\n");
@@ -464,7 +459,13 @@ namespace UnityEngine
         /// <summary>Sends Awake and OnEnable to the active objects of a new hierarchy, as a load or Instantiate does.</summary>
         internal static GameObject Wake(GameObject root)
         {
-            foreach (GameObject o in Tree(root).ToList())
+            Awaken(Tree(root));
+            return root;
+        }
+
+        static void Awaken(IEnumerable<GameObject> gameObjects)
+        {
+            foreach (GameObject o in gameObjects.ToList())
             {
                 if (Live(o) && o.activeInHierarchy)
                 {
@@ -474,7 +475,6 @@ namespace UnityEngine
                     }
                 }
             }
-            return root;
         }
 
         static void DestroyNow(Object obj)
@@ -514,12 +514,14 @@ namespace UnityEngine
                 }
             }
             go.transform.Detach();
-            foreach (GameObject o in tree)
-            {
-                o.destroyed = true;
-                o.components.ForEach(c => c.destroyed = true);
-                objects.Remove(o);
-            }
+            tree.ForEach(Forget);
+        }
+
+        static void Forget(GameObject go)
+        {
+            go.destroyed = true;
+            go.components.ForEach(c => c.destroyed = true);
+            objects.Remove(go);
         }
 
         static void LoadNow()
@@ -547,16 +549,7 @@ namespace UnityEngine
             {
                 building = false;
             }
-            foreach (GameObject go in objects.Skip(first).ToList())
-            {
-                if (Live(go) && go.activeInHierarchy)
-                {
-                    foreach (MonoBehaviour behaviour in go.components.OfType<MonoBehaviour>().ToList())
-                    {
-                        Awaken(behaviour);
-                    }
-                }
-            }
+            Awaken(objects.Skip(first));
         }
 
         /// <summary>A deep copy of a hierarchy: public and [SerializeField] fields, references inside pointed at the copies.</summary>
@@ -571,16 +564,7 @@ namespace UnityEngine
             {
                 if (pair.Key is Component source && !(source is Transform))
                 {
-                    for (Type t = source.GetType(); t != typeof(Component); t = t.BaseType)
-                    {
-                        foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                        {
-                            if (Serialized(f))
-                            {
-                                f.SetValue(pair.Value, Map(f.GetValue(source), map));
-                            }
-                        }
-                    }
+                    CopyFields(source, pair.Value, typeof(Component), map);
                 }
             }
             building = wasBuilding;
@@ -640,17 +624,23 @@ namespace UnityEngine
                 return value;
             }
             object clone = Activator.CreateInstance(type, true);
-            for (Type t = type; t != null && t != typeof(object); t = t.BaseType)
+            CopyFields(value, clone, typeof(object), map);
+            return clone;
+        }
+
+        /// <summary>Copies the serialized fields of source's type and its bases below top.</summary>
+        static void CopyFields(object source, object target, Type top, Dictionary<Object, Object> map)
+        {
+            for (Type t = source.GetType(); t != top; t = t.BaseType)
             {
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
                     if (Serialized(f))
                     {
-                        f.SetValue(clone, Map(f.GetValue(value), map));
+                        f.SetValue(target, Map(f.GetValue(source), map));
                     }
                 }
             }
-            return clone;
         }
     }
 }

@@ -9,13 +9,8 @@ namespace UnityEngine
     public class Object
     {
         internal bool destroyed;
-        string objectName = "";
 
-        public virtual string name
-        {
-            get { return objectName; }
-            set { objectName = value; }
-        }
+        public virtual string name { get; set; } = "";
 
         public static implicit operator bool(Object o)
         {
@@ -48,10 +43,8 @@ namespace UnityEngine
 
         public static T Instantiate<T>(T original) where T : Object
         {
-            GameObject clone = Engine.Clone((GameObject)(Object)original, null);
-            clone.transform.position = ((GameObject)(Object)original).transform.position;
-            clone.transform.rotation = ((GameObject)(Object)original).transform.rotation;
-            return (T)(Object)Engine.Wake(clone);
+            Transform source = ((GameObject)(Object)original).transform;
+            return Instantiate(original, source.position, source.rotation);
         }
 
         public static T Instantiate<T>(T original, Transform parent) where T : Object

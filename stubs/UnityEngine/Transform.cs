@@ -6,51 +6,34 @@ namespace UnityEngine
 {
     public class Transform : Component
     {
-        Vector3 localPos;
-        Quaternion localRot = Quaternion.identity;
-        Vector3 localScl = Vector3.one;
         Transform parentTransform;
         internal readonly List<Transform> children = new List<Transform>();
 
-        public Vector3 localPosition
-        {
-            get { return localPos; }
-            set { localPos = value; }
-        }
-
-        public Quaternion localRotation
-        {
-            get { return localRot; }
-            set { localRot = value; }
-        }
-
-        public Vector3 localScale
-        {
-            get { return localScl; }
-            set { localScl = value; }
-        }
+        public Vector3 localPosition { get; set; }
+        public Quaternion localRotation { get; set; } = Quaternion.identity;
+        public Vector3 localScale { get; set; } = Vector3.one;
 
         public Vector3 localEulerAngles
         {
-            get { return localRot.eulerAngles; }
-            set { localRot = Quaternion.Euler(value); }
+            get { return localRotation.eulerAngles; }
+            set { localRotation = Quaternion.Euler(value); }
         }
 
         public Vector3 position
         {
-            get { return parentTransform ? parentTransform.TransformPoint(localPos) : localPos; }
-            set { localPos = parentTransform ? parentTransform.InverseTransformPoint(value) : value; }
+            get { return parentTransform ? parentTransform.TransformPoint(localPosition) : localPosition; }
+            set { localPosition = parentTransform ? parentTransform.InverseTransformPoint(value) : value; }
         }
 
         public Quaternion rotation
         {
-            get { return parentTransform ? parentTransform.rotation * localRot : localRot; }
-            set { localRot = parentTransform ? Quaternion.Inverse(parentTransform.rotation) * value : value; }
+            get { return parentTransform ? parentTransform.rotation * localRotation : localRotation; }
+            set { localRotation = parentTransform ? Quaternion.Inverse(parentTransform.rotation) * value : value; }
         }
 
         public Vector3 lossyScale
         {
-            get { return parentTransform ? Vector3.Scale(parentTransform.lossyScale, localScl) : localScl; }
+            get { return parentTransform ? Vector3.Scale(parentTransform.lossyScale, localScale) : localScale; }
         }
 
         public Transform parent
@@ -91,7 +74,7 @@ namespace UnityEngine
                 position = pos;
                 rotation = rot;
                 Vector3 s = newParent ? newParent.lossyScale : Vector3.one;
-                localScl = new Vector3(Divide(scale.x, s.x), Divide(scale.y, s.y), Divide(scale.z, s.z));
+                localScale = new Vector3(Divide(scale.x, s.x), Divide(scale.y, s.y), Divide(scale.z, s.z));
             }
             if (wasActive != gameObject.activeInHierarchy)
             {
@@ -133,7 +116,7 @@ namespace UnityEngine
 
         public void Rotate(float xAngle, float yAngle, float zAngle)
         {
-            localRot = localRot * Quaternion.Euler(xAngle, yAngle, zAngle);
+            localRotation = localRotation * Quaternion.Euler(xAngle, yAngle, zAngle);
         }
 
         public void LookAt(Vector3 worldPosition)
@@ -143,14 +126,14 @@ namespace UnityEngine
 
         public Vector3 TransformPoint(Vector3 point)
         {
-            Vector3 local = localPos + localRot * Vector3.Scale(localScl, point);
+            Vector3 local = localPosition + localRotation * Vector3.Scale(localScale, point);
             return parentTransform ? parentTransform.TransformPoint(local) : local;
         }
 
         public Vector3 InverseTransformPoint(Vector3 point)
         {
-            Vector3 local = Quaternion.Inverse(localRot) * ((parentTransform ? parentTransform.InverseTransformPoint(point) : point) - localPos);
-            return new Vector3(Divide(local.x, localScl.x), Divide(local.y, localScl.y), Divide(local.z, localScl.z));
+            Vector3 local = Quaternion.Inverse(localRotation) * ((parentTransform ? parentTransform.InverseTransformPoint(point) : point) - localPosition);
+            return new Vector3(Divide(local.x, localScale.x), Divide(local.y, localScale.y), Divide(local.z, localScale.z));
         }
 
         static float Divide(float a, float b)

@@ -9,12 +9,12 @@ public class CoinsFlyEffect : MonoBehaviour
 {
     public UnityEvent OnUpdateCoinText = new UnityEvent();
 
-    private int mArrivedCount;
+    private int mFlyingCount;
 
     public void handleAnimal(int coins, Vector3 target)
     {
         GameObject coinImage = transform.GetChild(0).gameObject;
-        mArrivedCount = 0;
+        mFlyingCount += coins;
 
         for (int i = 0; i < coins; i++)
         {
@@ -30,8 +30,8 @@ public class CoinsFlyEffect : MonoBehaviour
                 Destroy(coin);
                 OnUpdateCoinText.Invoke();
 
-                mArrivedCount++;
-                if (mArrivedCount == coins)
+                mFlyingCount--;
+                if (mFlyingCount == 0)
                 {
                     OnUpdateCoinText.RemoveAllListeners();
                     gameObject.SetActive(false);

@@ -209,6 +209,7 @@ public class GameCompleteUI : MonoBehaviour {
             Vector3 parentPos = this.gameObject.transform.position;
             GetCoinsEffect.transform.position = new Vector3(parentPos.x, parentPos.y, parentPos.z - 2);
             CoinsFlyEffect cFlyEffect = GetCoinsEffect.GetComponent<CoinsFlyEffect>();
+            cFlyEffect.OnUpdateCoinText.RemoveListener(OnUpdateCoinText);
             cFlyEffect.OnUpdateCoinText.AddListener(OnUpdateCoinText);
             cFlyEffect.handleAnimal(coins, coinTransform.position);
         }

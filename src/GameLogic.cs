@@ -91,7 +91,7 @@ public class GameLogic : MonoBehaviour
 
 	void updateTime()
 	{
-        mTimes +=  Time.fixedDeltaTime; 
+        mTimes +=  Time.deltaTime; 
 		// The label is rebuilt only every third frame and shows whole seconds.
 		if (gameTimes && Time.frameCount % 3 == 0)
 		{

@@ -194,6 +194,7 @@ public class GameOverUI : MonoBehaviour {
             Vector3 position = this.gameObject.transform.position;
             GetCoinsEffect.transform.position = new Vector3 (position.x,position.y,position.z - 2);
             CoinsFlyEffect effect = GetCoinsEffect.GetComponent<CoinsFlyEffect> ();
+            effect.OnUpdateCoinText.RemoveListener (OnUpdateCoinText);
             effect.OnUpdateCoinText.AddListener (OnUpdateCoinText);
             effect.handleAnimal (coins, coinTransform.position);
         }

@@ -26,7 +26,7 @@ public class LoopRotate : MonoBehaviour
 
         Sequence seq = DOTween.Sequence().SetLoops(-1);
 
-        seq.Append(transform.DOLocalRotate(backAngles, speedTime, RotateMode.LocalAxisAdd).SetEase(ease));
         seq.Append(transform.DOLocalRotate(startAngles, speedTime, RotateMode.LocalAxisAdd).SetEase(ease));
+        seq.Append(transform.DOLocalRotate(backAngles, speedTime, RotateMode.LocalAxisAdd).SetEase(ease));
     }
 }

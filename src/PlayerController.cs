@@ -35,7 +35,7 @@ public class PlayerController : MonoBehaviour {
         controller = GetComponent<CharacterController>();  
         animator = GetComponent<Animator>();
 
-        moveDirection.y = gravity; 
+        moveDirection.y = -gravity; 
         currentRotate = 180; 
         this.transform.localEulerAngles = new Vector3(0,180,0);
 

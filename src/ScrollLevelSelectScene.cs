@@ -53,7 +53,7 @@ public class ScrollLevelSelectScene : MonoBehaviour, IBeginDragHandler, IEndDrag
         pageArray = new float[pageCount];
         for (int i = 0; i < pageCount; i++)
         {
-            pageArray[i] = 1f / (pageCount - 1) * i;
+            pageArray[i] = pageCount > 1 ? 1f / (pageCount - 1) * i : 0;
         }
         scrollRect = transform.GetComponent<ScrollRect>();
 

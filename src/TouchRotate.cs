@@ -50,7 +50,7 @@ public class TouchRotate : MonoBehaviour {
             currentTweener = null;
         }
 
-        currentTweener = transform.DOLocalRotate(angleOnTouch, speedTime, RotateMode.LocalAxisAdd);
+        currentTweener = transform.DOLocalRotate(angleOnTouch, speedTime);
     }
 
     private void rotateOnEndTouch()
@@ -61,6 +61,6 @@ public class TouchRotate : MonoBehaviour {
             currentTweener = null;
         }
 
-        currentTweener = transform.DOLocalRotate(-1 * angleOnTouch, speedTime, RotateMode.LocalAxisAdd);
+        currentTweener = transform.DOLocalRotate(angleOnTouch - rotateAngels, speedTime);
     }
 }

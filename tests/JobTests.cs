@@ -136,7 +136,7 @@ public class JobTests : GameTest
 
         Do("press 1000 600", "wait 1.5", "release");
         float x = Hero.position.x;
-        Do("wait 0.5");
+        Do("wait 1");
 
         Assert.InRange(x, 21, 24);
         Assert.Equal(x, Hero.position.x);
@@ -145,6 +145,7 @@ public class JobTests : GameTest
         Assert.Equal(20, TheGame.Instance.CurrentSavePoint);
         Assert.InRange(int.Parse(Label("Canvas/Progress").TrimEnd('%')), 35, 40);
         Assert.Equal("00:00:02", Label("Canvas/Time"));
+        Assert.True(Hero.position.y < 0);
     }
 
     [Fact]
@@ -207,7 +208,7 @@ public class JobTests : GameTest
         Assert.Matches(@"^00:(30:00|29:\d\d)$", Label(screen + "GiftCountDown"));
 
         GamePlayerPrefs.SetInt(GameData.KeyGetGiftStatus, GameData.GiftReady);
-        Do("click GameLogic GetCoinByVideo Canvas/GameOverDialog", "wait 2.5", "click GameLogic GetCoinByFree Canvas/GameOverDialog", "wait 2.5");
+        Do("click GameLogic GetCoinByVideo Canvas/GameOverDialog", "wait 0.5", "click GameLogic GetCoinByFree Canvas/GameOverDialog", "wait 2.5");
         Assert.Equal(61, Coins);
         Assert.Equal("61", Label(screen + "Coins"));
         Assert.False(Active(screen + "VideoButton"));
@@ -220,10 +221,16 @@ public class JobTests : GameTest
         StartLevel(1);
         Transform objects = GameObject.Find("ObjectsManager").transform;
         Vector3 dog = objects.Find("Dog").position, cat = objects.Find("Cat").position, bird = objects.Find("Bird").position;
+        TouchRotate turned = new GameObject("Turned").AddComponent<TouchRotate>();
+        turned.transform.localEulerAngles = new Vector3(0, 0, 30);
+        turned.rotateAngels = new Vector3(0, 0, 45);
+        turned.speedTime = 0.2f;
 
         Do("press 1000 600", "wait 0.4");
         Assert.Equal(45, objects.Find("Lever").localEulerAngles.z, 1);
+        Assert.Equal(75, turned.transform.localEulerAngles.z, 1);
         Do("release", "wait 0.8");
+        Assert.Equal(30, turned.transform.localEulerAngles.z, 1);
         Assert.Null(objects.Find("Rock"));
         Assert.True(Active("WaterSplash(Clone)"));
         Do("wait 3");
@@ -237,5 +244,7 @@ public class JobTests : GameTest
         Assert.Equal(1, objects.Find("Cannon/Stuff_cannon").GetComponent<Animator>().GetInteger("State"));
         Assert.Equal(1.5f, objects.Find("Road").GetChild(0).GetComponent<Animator>().speed);
         Assert.True(objects.Find("BirdSong").GetComponent<AudioSource>().isPlaying);
+        Do("press 1000 600", "wait 0.1", "release", "wait 0.4");
+        Assert.Equal(30, turned.transform.localEulerAngles.z, 1);
     }
 }

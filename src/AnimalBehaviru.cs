@@ -51,7 +51,7 @@ public class AnimalBehaviru : MonoBehaviour
 
         Animator anim = GetComponent<Animator>();
         transform.LookAt(transform.parent.TransformPoint(positions[0].position));
-        anim.SetInteger("State", 1);
+        anim.SetInteger(AnimalAnimationHelper.StateName, AnimalAnimationHelper.StateValue.Run);
         anim.speed = positions[0].moveAnimationSpeed;
         for (int i=0; i<positions.Length; i++)
         {
@@ -60,7 +60,7 @@ public class AnimalBehaviru : MonoBehaviour
             {
                 squence.AppendCallback(() =>
                 {
-                    anim.SetInteger("State", 1);
+                    anim.SetInteger(AnimalAnimationHelper.StateName, AnimalAnimationHelper.StateValue.Run);
                     anim.speed = sp.moveAnimationSpeed;
                 });
                 squence.Append(transform.DOLookAt(transform.parent.TransformPoint(sp.position), sp.rotateTime));
@@ -69,7 +69,7 @@ public class AnimalBehaviru : MonoBehaviour
             squence.Append(transform.DOLocalMove(sp.position, sp.moveToTime).SetEase(Ease.Linear));
             squence.AppendCallback(() =>
             {
-                anim.SetInteger("State", 0);
+                anim.SetInteger(AnimalAnimationHelper.StateName, AnimalAnimationHelper.StateValue.Idel);
                 anim.speed = sp.stayAnimationSpeed; 
             });
             squence.AppendInterval(sp.stayTime);
@@ -77,7 +77,7 @@ public class AnimalBehaviru : MonoBehaviour
 
         squence.AppendCallback(() =>
         {
-            anim.SetInteger("State", 1);
+            anim.SetInteger(AnimalAnimationHelper.StateName, AnimalAnimationHelper.StateValue.Run);
             anim.speed = moveToStartAnimationSpeed;
         });
 
@@ -85,7 +85,7 @@ public class AnimalBehaviru : MonoBehaviour
         squence.Append(transform.DOLocalMove(transform.localPosition, moveToStartTime).SetEase(Ease.Linear));
         squence.AppendCallback(() =>
         {
-            anim.SetInteger("State", 0);
+            anim.SetInteger(AnimalAnimationHelper.StateName, AnimalAnimationHelper.StateValue.Idel);
             anim.speed = stayOnStartAnimationSpeed;
         });
         squence.AppendInterval(stayOnStartTime);
@@ -93,7 +93,7 @@ public class AnimalBehaviru : MonoBehaviour
         StayPosition startSP = positions[0];
         squence.AppendCallback(() =>
         {
-            anim.SetInteger("State", 1);
+            anim.SetInteger(AnimalAnimationHelper.StateName, AnimalAnimationHelper.StateValue.Run);
             anim.speed = startSP.moveAnimationSpeed;
         });
         squence.Append(transform.DOLookAt(transform.parent.TransformPoint(startSP.position), startSP.rotateTime));

@@ -46,13 +46,13 @@ public class CannonFire : MonoBehaviour
             {
                 if (perFireTimePassed >= perFireTime)
                 {
-                    if (anim.GetInteger("State") == 1)
+                    if (anim.GetInteger(CannonAnimationHelper.StateName) == CannonAnimationHelper.StateValue.Fire)
                     {
-                        anim.SetInteger("State", 0);
+                        anim.SetInteger(CannonAnimationHelper.StateName, CannonAnimationHelper.StateValue.Idel);
                         yield return new WaitForEndOfFrame();
                     }
 
-                    anim.SetInteger("State", 1);
+                    anim.SetInteger(CannonAnimationHelper.StateName, CannonAnimationHelper.StateValue.Fire);
 
                     GameObject shell = (GameObject)Instantiate(shellPrefab, transform);
 

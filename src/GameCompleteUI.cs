@@ -25,7 +25,7 @@ public class GameCompleteUI : MonoBehaviour {
         {
             //完成了当前关卡，即将打开下一关
             string levelSceneName = TheGame.Instance.GetLevelNameByNum(TheGame.Instance.CurrentLevelNum + 1);
-            GamePlayerPrefs.SetInt(levelSceneName, 1);
+            GamePlayerPrefs.SetInt(levelSceneName, GameData.GameLevelUnLock);
             GamePlayerPrefs.SetInt("GameCurrentLevelNum", TheGame.Instance.CurrentLevelNum + 1);
         }
 
@@ -99,18 +99,18 @@ public class GameCompleteUI : MonoBehaviour {
         if (giftCountDown)
         {
             giftCountDown.gameObject.SetActive(true);
-            if (GamePlayerPrefs.GetInt("KeyGetGiftStatus") == 0)
+            if (GamePlayerPrefs.GetInt("KeyGetGiftStatus") == GameData.GiftNoReady)
             {
                 int restTime = GamePlayerPrefs.GetInt("KeyGetGiftTime");
                 int currentTime = TheGame.GetCurrentTimeSeconds();
                 if (restTime == 0)
                 {
-                    restTime = currentTime + 30 * 60;
+                    restTime = currentTime + GameData.GiftReadyTime;
                     GamePlayerPrefs.SetInt("KeyGetGiftTime", restTime);
                 }
                 if (currentTime >= restTime)
                 {
-                    GamePlayerPrefs.SetInt("KeyGetGiftStatus", 1);
+                    GamePlayerPrefs.SetInt("KeyGetGiftStatus", GameData.GiftReady);
                     giftCountDown.text = "+30";
                 }
                 else
@@ -127,12 +127,12 @@ public class GameCompleteUI : MonoBehaviour {
 
     public void RestartCountDown()
     {
-        GamePlayerPrefs.SetInt("KeyGetGiftStatus", 0);
+        GamePlayerPrefs.SetInt("KeyGetGiftStatus", GameData.GiftNoReady);
         int currentTime = TheGame.GetCurrentTimeSeconds();
-        GamePlayerPrefs.SetInt("KeyGetGiftTime", currentTime + 30 * 60);
+        GamePlayerPrefs.SetInt("KeyGetGiftTime", currentTime + GameData.GiftReadyTime);
         giftCountDown.gameObject.SetActive(true);
         StartCountDown();
-        CoinFlyAnimal(30);
+        CoinFlyAnimal(GameData.GiftGetCoins);
     }
 
     void StartCountDown()
@@ -148,7 +148,7 @@ public class GameCompleteUI : MonoBehaviour {
         if (secs <= 0)
         {
             CancelInvoke();
-            GamePlayerPrefs.SetInt("KeyGetGiftStatus", 1);
+            GamePlayerPrefs.SetInt("KeyGetGiftStatus", GameData.GiftReady);
             giftCountDown.text = "+30";
             return;
         }
@@ -162,7 +162,7 @@ public class GameCompleteUI : MonoBehaviour {
 
     private void OnVideoWatched()
     {
-        CoinFlyAnimal(30);
+        CoinFlyAnimal(GameData.VideoGetCoins);
         videoImage.SetActive(false);
     }
 

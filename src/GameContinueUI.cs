@@ -12,13 +12,13 @@ public class GameContinueUI : MonoBehaviour {
         {
             int coinCount = GamePlayerPrefs.GetInt("CoinCount");
             continueTip.transform.localPosition = new Vector3(-41, 250, 0);
-            if (CrossPlatform.Instance.HasRewardAD() && coinCount < 50)
+            if (CrossPlatform.Instance.HasRewardAD() && coinCount < GameData.ContinuePlayCoins)
             {
                 coinImage.SetActive(false);
                 videoImage.transform.localPosition = new Vector3(0, 0, 0);
                 continueTip.transform.localPosition = new Vector3(-41, 144, 0);
             }
-            else if(!CrossPlatform.Instance.HasRewardAD() && coinCount >= 50)
+            else if(!CrossPlatform.Instance.HasRewardAD() && coinCount >= GameData.ContinuePlayCoins)
             {
                 videoImage.SetActive(false);
                 coinImage.transform.localPosition = new Vector3(0, 0, 0);

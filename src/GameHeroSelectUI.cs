@@ -12,7 +12,7 @@ public class GameHeroSelectUI : MonoBehaviour {
 
     private int mWaitUnlockNum = 0;
 
-    private GameObject[] HeroItems = new GameObject[6];
+    private GameObject[] HeroItems = new GameObject[GameData.HeroCount];
     private ScrollRect mScrollRect;
 
     // Use this for initialization
@@ -24,7 +24,7 @@ public class GameHeroSelectUI : MonoBehaviour {
 
     void UpdataHeros()
     {
-        for (int heroNumber = 0; heroNumber < 6; heroNumber++)
+        for (int heroNumber = 0; heroNumber < GameData.HeroCount; heroNumber++)
         {
             HeroItems[heroNumber] = GameObject.Find(string.Format("Canvas/HeroSelectDialog/ScrollView/Viewport/Content/Hero{0}Button", heroNumber));
             if (HeroItems[heroNumber])
@@ -45,7 +45,7 @@ public class GameHeroSelectUI : MonoBehaviour {
         mScrollRect = GameObject.Find("Canvas/HeroSelectDialog/ScrollView").transform.GetComponent<ScrollRect>();
         var gridLayout = mScrollRect.content;
 
-        float cellWidthAndSpace = gridLayout.rect.width / 6;
+        float cellWidthAndSpace = gridLayout.rect.width / GameData.HeroCount;
         float offsetX = 1104f - (cellWidthAndSpace / 2 + currentHeroNum * cellWidthAndSpace);
 
         float scaleFactor = Screen.width * 1f / 2208;
@@ -103,7 +103,7 @@ public class GameHeroSelectUI : MonoBehaviour {
     {
         SoundManager.Instance.PlayClickSound();
 
-        if (GamePlayerPrefs.GetInt("CoinCount") >= 100)
+        if (GamePlayerPrefs.GetInt("CoinCount") >= GameData.UnLockHeroCoins)
         {
             UnLockHero(heroNumber);
             UpdateCoinCount(); 
@@ -117,7 +117,7 @@ public class GameHeroSelectUI : MonoBehaviour {
     private void UpdateCoinCount()
     {
         int oldCount = GamePlayerPrefs.GetInt("CoinCount");
-        int newCount = oldCount - 100;
+        int newCount = oldCount - GameData.UnLockHeroCoins;
         GamePlayerPrefs.SetInt("CoinCount", newCount);
 
         UpdateCoinText();

@@ -23,12 +23,12 @@ public class GameLevelSelectUI : MonoBehaviour {
     }
     
     public void UpdateLevelLock() {
-        for(int i=0;i< 2;i++)
+        for(int i=0;i< GameData.ChapterCount;i++)
         {
             GameObject chapter = GameObject.Find(string.Format("Canvas/ChapterScrollView/Viewport/Content/Chapter{0}",i + 1));
             if (chapter)
             {
-                for (int j = 0; j < 4; j++)
+                for (int j = 0; j < GameData.ChapterPerLevelCount; j++)
                 {
                     Transform transform = chapter.transform.Find(string.Format("Level{0}", j));
                     if (transform)
@@ -42,7 +42,7 @@ public class GameLevelSelectUI : MonoBehaviour {
                         if (maskTransform)
                         {
                             ProgessText.gameObject.SetActive(false);
-                            if(GamePlayerPrefs.GetInt(TheGame.Instance.GameLevelNames[i, j]) == 1)
+                            if(GamePlayerPrefs.GetInt(TheGame.Instance.GameLevelNames[i, j]) == GameData.GameLevelUnLock)
                             {
                                 Destroy(maskTransform.gameObject);
                                 ProgessText.gameObject.SetActive(true);
@@ -99,7 +99,7 @@ public class GameLevelSelectUI : MonoBehaviour {
     public void UnLockByCoin(int sceneNum)
     {
         SoundManager.Instance.PlayClickSound();
-        if (GamePlayerPrefs.GetInt("CoinCount") >= 100)
+        if (GamePlayerPrefs.GetInt("CoinCount") >= GameData.UnLockLevelCoins)
         {
             UpdateCoinCount();
             UnLockLevel(sceneNum);
@@ -118,7 +118,7 @@ public class GameLevelSelectUI : MonoBehaviour {
 
     private void UpdateCoinCount()
     {
-        int current = GamePlayerPrefs.GetInt("CoinCount") - 100;
+        int current = GamePlayerPrefs.GetInt("CoinCount") - GameData.UnLockLevelCoins;
         GamePlayerPrefs.SetInt("CoinCount",current);
         UpdateCoinText();
     }
@@ -147,7 +147,7 @@ public class GameLevelSelectUI : MonoBehaviour {
     private void UnLockLevel(int sceneNum)
     {
         string key = TheGame.Instance.GetLevelNameByNum(sceneNum);
-        GamePlayerPrefs.SetInt(key, 1);
+        GamePlayerPrefs.SetInt(key, GameData.GameLevelUnLock);
         GameObject item = mLevelItems[key];
         if (item){
             mLevelItems.Remove(key);

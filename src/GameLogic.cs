@@ -275,7 +275,7 @@ public class GameLogic : MonoBehaviour
 				
 				// A continue is offered when the player has the 50 coins ContinuePlayByCoin
 				// charges or a rewarded video is available.
-				if(GamePlayerPrefs.GetInt("CoinCount") >= 50 || CrossPlatform.Instance.HasRewardAD())
+				if(GamePlayerPrefs.GetInt("CoinCount") >= GameData.ContinuePlayCoins || CrossPlatform.Instance.HasRewardAD())
 				{
 					Invoke("ShowGameContinueDialog", 2);
 				}
@@ -438,9 +438,9 @@ public class GameLogic : MonoBehaviour
         int coins = GamePlayerPrefs.GetInt("CoinCount");
 		// The price matches the 50-coin check in GameHandle; with fewer coins the button does
 		// nothing.
-		if(coins >= 50)
+		if(coins >= GameData.ContinuePlayCoins)
 		{
-			GamePlayerPrefs.SetInt("CoinCount",coins - 50);
+			GamePlayerPrefs.SetInt("CoinCount",coins - GameData.ContinuePlayCoins);
 			GamePlayerPrefs.SetInt("KeyHasContinueGame", 1); 
 			this.ContinueGame();
 		}
@@ -487,7 +487,7 @@ public class GameLogic : MonoBehaviour
 		SoundManager.Instance.PlayClickSound();
 		// Gifts are handled only when KeyGetGiftStatus is 1. This method adds no coins itself; it
 		// plays the sound and sends RestartCountDown to the target.
-		if (GamePlayerPrefs.GetInt("KeyGetGiftStatus") == 1 && target && target.activeSelf)
+		if (GamePlayerPrefs.GetInt("KeyGetGiftStatus") == GameData.GiftReady && target && target.activeSelf)
 		{
 			SoundManager.Instance.PlaySound(this.sound_coins);
 

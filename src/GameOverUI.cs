@@ -82,19 +82,19 @@ public class GameOverUI : MonoBehaviour {
         if (giftCountDown)
         {
             giftCountDown.gameObject.SetActive(true);
-            if (GamePlayerPrefs.GetInt("KeyGetGiftStatus") == 0)
+            if (GamePlayerPrefs.GetInt("KeyGetGiftStatus") == GameData.GiftNoReady)
             {
                 int countDownSeconds = GamePlayerPrefs.GetInt("KeyGetGiftTime");
                 int currentSeconds = TheGame.GetCurrentTimeSeconds();
                 if (countDownSeconds == 0)
                 {
-                    countDownSeconds = currentSeconds + 1800;
+                    countDownSeconds = currentSeconds + GameData.GiftReadyTime;
                     GamePlayerPrefs.SetInt("KeyGetGiftTime",countDownSeconds);
                 }
                 
                 if (currentSeconds >= countDownSeconds)
                 {
-                    GamePlayerPrefs.SetInt("KeyGetGiftStatus", 1);
+                    GamePlayerPrefs.SetInt("KeyGetGiftStatus", GameData.GiftReady);
                     giftCountDown.text = "+30";
                     PunchButton(countDownTransform);
                 }else{
@@ -111,12 +111,12 @@ public class GameOverUI : MonoBehaviour {
 
     public void RestartCountDown()
     {
-        GamePlayerPrefs.SetInt("KeyGetGiftStatus", 0);
+        GamePlayerPrefs.SetInt("KeyGetGiftStatus", GameData.GiftNoReady);
         int currentSeconds = TheGame.GetCurrentTimeSeconds();
-        GamePlayerPrefs.SetInt("KeyGetGiftTime",currentSeconds + 1800);
+        GamePlayerPrefs.SetInt("KeyGetGiftTime",currentSeconds + GameData.GiftReadyTime);
         giftCountDown.gameObject.SetActive(true);
         StartCountDown();
-        CoinFlyAnimal(30);
+        CoinFlyAnimal(GameData.GiftGetCoins);
         KillPunchTween(countDownTransform);
     }
 
@@ -132,7 +132,7 @@ public class GameOverUI : MonoBehaviour {
         if (deltaSeconds <= 0)
         {
             CancelInvoke();
-            GamePlayerPrefs.SetInt("KeyGetGiftStatus", 1);
+            GamePlayerPrefs.SetInt("KeyGetGiftStatus", GameData.GiftReady);
             giftCountDown.text = "+30";
             PunchButton(countDownTransform);
         }else{
@@ -148,7 +148,7 @@ public class GameOverUI : MonoBehaviour {
     
     private void OnVideoWatched()
     {
-        CoinFlyAnimal(30);
+        CoinFlyAnimal(GameData.VideoGetCoins);
         videoImage.SetActive(false);
     }
 

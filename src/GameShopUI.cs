@@ -164,7 +164,7 @@ public class GameShopUI : MonoBehaviour {
     
     private void OnVideoWatched()
     {
-        AddCoins(30);
+        AddCoins(GameData.VideoGetCoins);
     }
 
     private void AddCoins(int addCounts)

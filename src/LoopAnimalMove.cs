@@ -50,7 +50,7 @@ public class LoopAnimalMove : MonoBehaviour
         {
             sequnce.AppendCallback(() =>
             {
-                animator.SetInteger("State", 0);
+                animator.SetInteger(AnimalAnimationHelper.StateName, AnimalAnimationHelper.StateValue.Idel);
             });
         }
      
@@ -61,7 +61,7 @@ public class LoopAnimalMove : MonoBehaviour
         {
             sequnce.AppendCallback(() =>
             {
-                animator.SetInteger("State", 1);
+                animator.SetInteger(AnimalAnimationHelper.StateName, AnimalAnimationHelper.StateValue.Run);
             });
         }
 
@@ -72,7 +72,7 @@ public class LoopAnimalMove : MonoBehaviour
         {
             sequnce.AppendCallback(() =>
             {
-                animator.SetInteger("State", 0);
+                animator.SetInteger(AnimalAnimationHelper.StateName, AnimalAnimationHelper.StateValue.Idel);
             });
         }
 
@@ -84,7 +84,7 @@ public class LoopAnimalMove : MonoBehaviour
         {
             sequnce.AppendCallback(() =>
             {
-                animator.SetInteger("State", 1);
+                animator.SetInteger(AnimalAnimationHelper.StateName, AnimalAnimationHelper.StateValue.Run);
             });
         }
 

@@ -54,9 +54,9 @@ public class PlayerController : MonoBehaviour {
         {
             // Animation and sound change only when the state changes, so they are not restarted
             // every step.
-            if (animator.GetInteger("PlayerState") != 1)
+            if (animator.GetInteger(PlayerAnimationHelper.StateName) != PlayerAnimationHelper.StateValue.Run)
             {
-                animator.SetInteger("PlayerState", 1);
+                animator.SetInteger(PlayerAnimationHelper.StateName, PlayerAnimationHelper.StateValue.Run);
                 SoundManager.Instance.PlaySound(stepSound);
                 if (currentRotate == 180)
                 {
@@ -70,9 +70,9 @@ public class PlayerController : MonoBehaviour {
         }
         else
         {
-            if (animator.GetInteger("PlayerState") != 0)
+            if (animator.GetInteger(PlayerAnimationHelper.StateName) != PlayerAnimationHelper.StateValue.Idel)
             {
-                animator.SetInteger("PlayerState", 0);
+                animator.SetInteger(PlayerAnimationHelper.StateName, PlayerAnimationHelper.StateValue.Idel);
                 SoundManager.Instance.PauseSound(stepSound);
                 if (currentRotate == 90)
                 {
@@ -99,14 +99,14 @@ public class PlayerController : MonoBehaviour {
     public void KillHero()
 	{
         stepSound.Stop();
-        animator.SetInteger("PlayerState", 2);
+        animator.SetInteger(PlayerAnimationHelper.StateName, PlayerAnimationHelper.StateValue.Died);
 	}
 
 	public void PlayFinishAnimation()
 	{
         TheGame.Instance.CurrentStatus = TheGame.GameStatus.GameFinished;
         stepSound.Stop();
-        animator.SetInteger("PlayerState", 0);
+        animator.SetInteger(PlayerAnimationHelper.StateName, PlayerAnimationHelper.StateValue.Idel);
         // Disabling the collider child means no more contacts reach GameLogic after the finish.
         this.transform.Find("PlayerCollider").gameObject.SetActive(false);
 	}

@@ -66,7 +66,7 @@ public class ScrollLevelSelectScene : MonoBehaviour, IBeginDragHandler, IEndDrag
             indicatorToggle[i] = GameObject.Find(string.Format("Canvas/ChapterScrollView/Indicator/Toggle_{0}",i)).GetComponent<Toggle>();
         }
 
-        currentIndex = GamePlayerPrefs.GetInt("GameCurrentLevelNum")/4;
+        currentIndex = GamePlayerPrefs.GetInt("GameCurrentLevelNum")/GameData.ChapterPerLevelCount;
         scrollRect.horizontalNormalizedPosition = targetHorizontalPosition = pageArray[currentIndex];
         SwitchIndicatorToggle();
         HideScrollButton();

@@ -18,8 +18,8 @@ public class TheGame
     private GameStatus currentStatus = GameStatus.GamePlaying;
 
     //2个世界和8个关的名称 
-    private string[,] gameLevelNames = new string[2, 4] { { "Garden", "Street", "Park", "Land" }, { "Bushes", "Arboreal", "Canyon", "Grassland" } };
-    public string[] gameHeroNames = new string[6] { "Heros/hero1", "Heros/hero2", "Heros/hero3", "Heros/hero4", "Heros/hero5", "Heros/hero6" };
+    private string[,] gameLevelNames = new string[GameData.ChapterCount, GameData.ChapterPerLevelCount] { { "Garden", "Street", "Park", "Land" }, { "Bushes", "Arboreal", "Canyon", "Grassland" } };
+    public string[] gameHeroNames = new string[GameData.HeroCount] { "Heros/hero1", "Heros/hero2", "Heros/hero3", "Heros/hero4", "Heros/hero5", "Heros/hero6" };
 
     /// <summary>
     /// 当前保存点
@@ -115,7 +115,7 @@ public class TheGame
 
     public string GetLevelNameByNum(int num)
     {
-        return GameLevelNames[num / 4, num % 4];
+        return GameLevelNames[num / GameData.ChapterPerLevelCount, num % GameData.ChapterPerLevelCount];
     }
 
     /// <summary>
@@ -167,7 +167,7 @@ public class TheGame
     {
         if (CurrentLevelNum == 0)
         {
-            if (SceneManager.GetActiveScene().name == "Garden" && GamePlayerPrefs.GetInt("KeyGameGuide") == 0)
+            if (SceneManager.GetActiveScene().name == "Garden" && GamePlayerPrefs.GetInt("KeyGameGuide") == GameData.GuideNoComplete)
             {
                 return false;
             }

@@ -54,7 +54,7 @@ public class CannonFire : MonoBehaviour
 
                     anim.SetInteger(CannonAnimationHelper.StateName, CannonAnimationHelper.StateValue.Fire);
 
-                    GameObject shell = (GameObject)Instantiate(shellPrefab, transform);
+                    GameObject shell = Instantiate(shellPrefab, transform);
 
                     shell.transform.position = shellPrefab.transform.position;
                     shell.transform.rotation = shellPrefab.transform.rotation;

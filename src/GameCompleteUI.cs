@@ -60,8 +60,7 @@ public class GameCompleteUI : MonoBehaviour {
                 TheGame.Instance.PostScore(gameBestTimeForLevel);
             }
 
-            int showBestTime = gameBestTimeForLevel;
-            TheGame.SetFormatTimeText(gameBestTimeText, showBestTime);
+            TheGame.SetFormatTimeText(gameBestTimeText, gameBestTimeForLevel);
         }
 
         if (coinCountText)

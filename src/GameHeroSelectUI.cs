@@ -48,7 +48,7 @@ public class GameHeroSelectUI : MonoBehaviour {
         float cellWidthAndSpace = gridLayout.rect.width / GameData.HeroCount;
         float offsetX = 1104f - (cellWidthAndSpace / 2 + currentHeroNum * cellWidthAndSpace);
 
-        float scaleFactor = Screen.width * 1f / 2208;
+        float scaleFactor = Screen.width / 2208f;
         gridLayout.position = new Vector3(offsetX * scaleFactor, gridLayout.position.y, 0);
     }
 

@@ -19,14 +19,14 @@ public class GameMainUI : MonoBehaviour {
     // Use this for initialization
     void Start()
     {
-        float divX = UnityEngine.Screen.width * 1.0f / 2208f;
-        float divY = UnityEngine.Screen.height * 1.0f / 1242f;
+        float divX = Screen.width / 2208f;
+        float divY = Screen.height / 1242f;
 
-        titleGame.transform.DOMove(titleGame.transform.position + new UnityEngine.Vector3(0f, -504f * divY, 0f), 1f).SetEase(Ease.OutBounce);
+        titleGame.transform.DOMove(titleGame.transform.position + new Vector3(0f, -504f * divY, 0f), 1f).SetEase(Ease.OutBounce);
         btPlay.transform.DOScale(1f, 1f).SetDelay(0.2f).SetEase(Ease.OutBounce);
-        btSetting.transform.DOMove(btSetting.transform.position + new UnityEngine.Vector3(413f * divX, 0f, 0f), 1f).SetDelay(0.4f).SetEase(Ease.OutBounce);
-        btHero.transform.DOMove(btHero.transform.position + new UnityEngine.Vector3(-440f * divX, 0f, 0f), 1f).SetDelay(0.6f).SetEase(Ease.OutBounce);
-        btStore.transform.DOMove(btStore.transform.position + new UnityEngine.Vector3(-440f * divX, 0f, 0f), 1f).SetDelay(0.8f).SetEase(Ease.OutBounce);
+        btSetting.transform.DOMove(btSetting.transform.position + new Vector3(413f * divX, 0f, 0f), 1f).SetDelay(0.4f).SetEase(Ease.OutBounce);
+        btHero.transform.DOMove(btHero.transform.position + new Vector3(-440f * divX, 0f, 0f), 1f).SetDelay(0.6f).SetEase(Ease.OutBounce);
+        btStore.transform.DOMove(btStore.transform.position + new Vector3(-440f * divX, 0f, 0f), 1f).SetDelay(0.8f).SetEase(Ease.OutBounce);
 
         SoundManager.Instance.UpdateSoundButton(btSound);
         SoundManager.Instance.UpdateMusicButton(btMusic);

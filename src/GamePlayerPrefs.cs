@@ -6,7 +6,6 @@
  */
 using System;
 using System.Text;
-using Rijndael = System.Security.Cryptography.RijndaelManaged;
 using System.Security.Cryptography;
 using UnityEngine;
 

@@ -23,11 +23,11 @@ public class LoopMoveXYZ : MonoBehaviour {
     public float delayTime;
 
     [Header("x轴上的动画插值类型，相当于cocos的ActionEase")]
-    public DG.Tweening.Ease easeX = DG.Tweening.Ease.Linear;
+    public Ease easeX = Ease.Linear;
     [Header("y轴上的动画插值类型，相当于cocos的ActionEase")]
-    public DG.Tweening.Ease easeY = DG.Tweening.Ease.Linear;
+    public Ease easeY = Ease.Linear;
     [Header("z轴上的动画插值类型，相当于cocos的ActionEase")]
-    public DG.Tweening.Ease easeZ = DG.Tweening.Ease.Linear;
+    public Ease easeZ = Ease.Linear;
 
     private Vector3 startPosition;
     private Vector3 endPostion;

@@ -18,7 +18,7 @@ public class LoopRotate : MonoBehaviour
     public float delayTime;
 
     [Header("动画插值类型，相当于cocos的ActionEase")]
-    public DG.Tweening.Ease ease = DG.Tweening.Ease.Linear;
+    public Ease ease = Ease.Linear;
 
     IEnumerator Start()
     {

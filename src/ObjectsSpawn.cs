@@ -1,6 +1,5 @@
 using UnityEngine;
 using DG.Tweening;
-using System;
 
 public class ObjectsSpawn : MonoBehaviour {
     [Header("间隔多少秒发射一个物体")]
@@ -27,8 +26,8 @@ public class ObjectsSpawn : MonoBehaviour {
         int index = 0;
         for (int i = 0; i < count; i++)
         {
-            index = UnityEngine.Random.Range(0, carPrefabs.Length);
-            Vector3 pos = Vector3.zero + new Vector3(0, 0, waitDistance * i);
+            index = Random.Range(0, carPrefabs.Length);
+            Vector3 pos = new Vector3(0, 0, waitDistance * i);
             CreateOneObject(index, pos, Quaternion.identity);
         }
     }
@@ -40,7 +39,7 @@ public class ObjectsSpawn : MonoBehaviour {
             if (passTime >= waitTime)
             {
                 passTime = 0;
-                int index = UnityEngine.Random.Range(0, carPrefabs.Length);
+                int index = Random.Range(0, carPrefabs.Length);
                 this.CreateOneObject(index, Vector3.zero, Quaternion.identity);
             }
             else
@@ -54,7 +53,7 @@ public class ObjectsSpawn : MonoBehaviour {
             Transform trans = transform.GetChild(i);
             if(trans.localPosition.z >= carMoveDistance)
             {
-                DG.Tweening.ShortcutExtensions.DOKill(trans);
+                trans.DOKill();
                 Destroy(trans.gameObject);
             }
         }

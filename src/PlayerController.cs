@@ -92,7 +92,7 @@ public class PlayerController : MonoBehaviour {
         if (controller.transform.position.z != 0)
         {
             // Pushing z back to 0 keeps the hero on the level's plane after Move.
-            controller.transform.position += new Vector3(0, 0, -1 * controller.transform.position.z);
+            controller.transform.position += new Vector3(0, 0, -controller.transform.position.z);
         }
     }
 

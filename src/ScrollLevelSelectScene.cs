@@ -46,7 +46,7 @@ public class ScrollLevelSelectScene : MonoBehaviour, IBeginDragHandler, IEndDrag
     // Use this for initialization
     void Start()
     {
-        float divX = UnityEngine.Screen.width * 1.0f / 2208f;
+        float divX = Screen.width / 2208f;
         moveMinDistance = moveMinDistance * divX;
 
         pageCount = GameObject.Find("Canvas/ChapterScrollView/Viewport/Content").transform.childCount;

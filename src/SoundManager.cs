@@ -33,8 +33,8 @@ public class SoundManager : MonoBehaviour
 
     void Awake()
     {
-        isSoundOpened = (PlayerPrefs.GetInt(SoundsOpenOrClose, 1) == 0) ? false : true;
-        isMusicOpened = (PlayerPrefs.GetInt(MusicOpenOrClose, 1) == 0) ? false : true;
+        isSoundOpened = PlayerPrefs.GetInt(SoundsOpenOrClose, 1) != 0;
+        isMusicOpened = PlayerPrefs.GetInt(MusicOpenOrClose, 1) != 0;
 
         instance = this;
     }

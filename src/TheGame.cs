@@ -156,11 +156,8 @@ public class TheGame
     /// <returns></returns>
     public static int GetCurrentTimeSeconds()
     {
-        System.DateTime dt1 = new System.DateTime(2001, 1, 1);
-        System.DateTime dt2 = System.DateTime.Now;
-        long ticks = dt2.Ticks - dt1.Ticks;
-        System.TimeSpan dt3 = new System.TimeSpan(ticks);
-        return (int)dt3.TotalSeconds;
+        System.TimeSpan elapsed = System.DateTime.Now - new System.DateTime(2001, 1, 1);
+        return (int)elapsed.TotalSeconds;
     }
 
     public bool IsGuideComplete()

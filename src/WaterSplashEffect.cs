@@ -15,7 +15,7 @@ public class WaterSplashEffect : MonoBehaviour
         }
 
         Vector3 position = other.bounds.min;
-        GameObject gameobject = (GameObject)Instantiate(waterSplashParticles, position, waterSplashParticles.transform.rotation);
+        GameObject gameobject = Instantiate(waterSplashParticles, position, waterSplashParticles.transform.rotation);
 
         ParticleSystem splash = gameobject.GetComponent<ParticleSystem>();
         splash.Play();

@@ -11,7 +11,7 @@ public class CoinsFlyEffect : MonoBehaviour
 
     private int mFlyingCount;
 
-    public void handleAnimal(int coins, Vector3 target)
+    public void handleAnimation(int coins, Vector3 target)
     {
         GameObject coinImage = transform.GetChild(0).gameObject;
         mFlyingCount += coins;

@@ -131,7 +131,7 @@ public class GameCompleteUI : MonoBehaviour {
         GamePlayerPrefs.SetInt("KeyGetGiftTime", currentTime + GameData.GiftReadyTime);
         giftCountDown.gameObject.SetActive(true);
         StartCountDown();
-        CoinFlyAnimal(GameData.GiftGetCoins);
+        CoinFlyAnimation(GameData.GiftGetCoins);
     }
 
     void StartCountDown()
@@ -161,7 +161,7 @@ public class GameCompleteUI : MonoBehaviour {
 
     private void OnVideoWatched()
     {
-        CoinFlyAnimal(GameData.VideoGetCoins);
+        CoinFlyAnimation(GameData.VideoGetCoins);
         videoImage.SetActive(false);
     }
 
@@ -198,7 +198,7 @@ public class GameCompleteUI : MonoBehaviour {
         target.DOLocalRotate(new Vector3(0, 0, 0), 0);
     }
 
-    private void CoinFlyAnimal(int coins)
+    private void CoinFlyAnimation(int coins)
     {
         if (GetCoinsEffect)
         {
@@ -210,7 +210,7 @@ public class GameCompleteUI : MonoBehaviour {
             CoinsFlyEffect cFlyEffect = GetCoinsEffect.GetComponent<CoinsFlyEffect>();
             cFlyEffect.OnUpdateCoinText.RemoveListener(OnUpdateCoinText);
             cFlyEffect.OnUpdateCoinText.AddListener(OnUpdateCoinText);
-            cFlyEffect.handleAnimal(coins, coinTransform.position);
+            cFlyEffect.handleAnimation(coins, coinTransform.position);
         }
     }
 

@@ -30,15 +30,15 @@ public class GameLevelSelectUI : MonoBehaviour {
             {
                 for (int j = 0; j < GameData.ChapterPerLevelCount; j++)
                 {
-                    Transform transform = chapter.transform.Find(string.Format("Level{0}", j));
-                    if (transform)
+                    Transform levelTransform = chapter.transform.Find(string.Format("Level{0}", j));
+                    if (levelTransform)
                     {
-                        Transform ProgessText = transform.Find("ProgessText");
+                        Transform ProgessText = levelTransform.Find("ProgessText");
                         if (ProgessText)
                         {
                             mProgessText.Add(TheGame.Instance.GameLevelNames[i, j], ProgessText.gameObject);
                         }
-                        Transform maskTransform = transform.Find("MaskImage");
+                        Transform maskTransform = levelTransform.Find("MaskImage");
                         if (maskTransform)
                         {
                             ProgessText.gameObject.SetActive(false);

@@ -142,7 +142,7 @@ public class GameLogic : MonoBehaviour
 			coin = 2;
 		}
 
-		Vector3 rect = obj.transform.position;
+		Vector3 position = obj.transform.position;
 
 		for (int i = 0;i < coin;i++)
 		{
@@ -150,7 +150,7 @@ public class GameLogic : MonoBehaviour
 			// sequence ends.
 			GameObject coinsImage = Instantiate(obj);
 			coinsImage.transform.SetParent(obj.transform.parent);
-			coinsImage.transform.position = new Vector3(rect.x, rect.y + 1, rect.z);
+			coinsImage.transform.position = new Vector3(position.x, position.y + 1, position.z);
 
 			coinsImage.transform.localScale = Vector3.zero;
 			coinsImage.tag = "Untagged";

@@ -116,7 +116,7 @@ public class GameOverUI : MonoBehaviour {
         GamePlayerPrefs.SetInt("KeyGetGiftTime",currentSeconds + GameData.GiftReadyTime);
         giftCountDown.gameObject.SetActive(true);
         StartCountDown();
-        CoinFlyAnimal(GameData.GiftGetCoins);
+        CoinFlyAnimation(GameData.GiftGetCoins);
         KillPunchTween(countDownTransform);
     }
 
@@ -148,7 +148,7 @@ public class GameOverUI : MonoBehaviour {
     
     private void OnVideoWatched()
     {
-        CoinFlyAnimal(GameData.VideoGetCoins);
+        CoinFlyAnimation(GameData.VideoGetCoins);
         videoImage.SetActive(false);
     }
 
@@ -186,7 +186,7 @@ public class GameOverUI : MonoBehaviour {
         target.DOLocalRotate(new Vector3(0, 0, 0), 0.0f, RotateMode.Fast);
     }
 
-    private void CoinFlyAnimal(int coins)
+    private void CoinFlyAnimation(int coins)
     {
         if (GetCoinsEffect) {
             SoundManager.Instance.PlaySound(sound_coins);
@@ -196,7 +196,7 @@ public class GameOverUI : MonoBehaviour {
             CoinsFlyEffect effect = GetCoinsEffect.GetComponent<CoinsFlyEffect> ();
             effect.OnUpdateCoinText.RemoveListener (OnUpdateCoinText);
             effect.OnUpdateCoinText.AddListener (OnUpdateCoinText);
-            effect.handleAnimal (coins, coinTransform.position);
+            effect.handleAnimation (coins, coinTransform.position);
         }
     }
 

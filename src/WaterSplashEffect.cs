@@ -15,9 +15,9 @@ public class WaterSplashEffect : MonoBehaviour
         }
 
         Vector3 position = other.bounds.min;
-        GameObject gameobject = Instantiate(waterSplashParticles, position, waterSplashParticles.transform.rotation);
+        GameObject splashObject = Instantiate(waterSplashParticles, position, waterSplashParticles.transform.rotation);
 
-        ParticleSystem splash = gameobject.GetComponent<ParticleSystem>();
+        ParticleSystem splash = splashObject.GetComponent<ParticleSystem>();
         splash.Play();
 
         particles.Add(splash);

@@ -4,17 +4,18 @@
  * with each contact.
  */
 using UnityEngine;
+using UnityEngine.Events;
 
 /// <summary>
 /// These subclasses give UnityEvent a fixed Collision or Collider argument type.
 /// </summary>
 [System.Serializable]
-public class CollisionEvent : UnityEngine.Events.UnityEvent < Collision >
+public class CollisionEvent : UnityEvent<Collision>
 {
 }
 
 [System.Serializable]
-public class TriggerEvent : UnityEngine.Events.UnityEvent < Collider >
+public class TriggerEvent : UnityEvent<Collider>
 {
 }
 public class PlayerCollision : MonoBehaviour
